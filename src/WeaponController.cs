@@ -13,8 +13,8 @@ public class WeaponController : MonoBehaviour
 
 	void Start()
 	{
-		// The ship-selected id has no meaning for a turret, so it falls back to the laser.
-		WeaponDescriptor weaponDescriptor = Weapons.GetWeaponDescriptor(weaponId == WeaponId.WEAPON_SHIP_SELECTED_WEAPON ? WeaponId.WEAPON_LASER : weaponId);
+		// The unassigned id (NONE) has no descriptor, so a turret falls back to the beam.
+		WeaponDescriptor weaponDescriptor = Weapons.GetWeaponDescriptor(weaponId == WeaponId.NONE ? WeaponId.SingeBeam1 : weaponId);
 		this.weapon = WeaponFactory.GetWeapon(weaponDescriptor, gameObject);
 		this.weapon.SetProjectileSpawn(shotSpawn);
 		// Turrets always fire at upgrade level 3.

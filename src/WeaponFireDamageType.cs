@@ -1,10 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// OverTime marks continuous damage, such as the beam's per-frame amount; SingleShot marks one hit.
+/// Single marks one hit and is the default (0), which cannon shots carry since nothing sets it;
+/// OverTime marks continuous damage, such as the beam's per-frame amount. SingleShot, which no code
+/// reads, is another name of Single.
 /// </summary>
 public enum WeaponFireDamageType
 {
+    Single,
     OverTime,
-    SingleShot
+    SingleShot = Single
 }
