@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Spawn is never invoked from the code shown here; spawnPoints and spawnTime are not read.
+/// Spawn is invoked every spawnTime seconds from Start; spawnPoints is not read.
 /// </summary>
 public class EnemyManager : MonoBehaviour
 {
@@ -11,6 +11,7 @@ public class EnemyManager : MonoBehaviour
 
 	void Start()
 	{
+		InvokeRepeating ("Spawn", spawnTime, spawnTime);
 	}
 
 	void Spawn()

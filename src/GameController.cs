@@ -37,6 +37,7 @@ public class GameController : Singleton<GameController>
         // player setup
         InstantiatePlayer();
         hudController.SetLivesRemaining(currentLives);
+        StartCoroutine(SpawnAsteroidWaves());
 	}
 
     void Update()

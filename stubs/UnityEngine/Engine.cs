@@ -38,7 +38,7 @@ namespace UnityEngine
             Time.now = 0;
             Time.timeScale = 1;
             Input.SetInput(new string[0], new Dictionary<string, float>());
-            Input.mousePosition = Vector3.zero;
+            Input.mousePosition = new Vector3(Camera.screenWidth / 2, Camera.screenHeight / 2, 0);
             Application.quitRequested = false;
         }
 
@@ -82,6 +82,9 @@ namespace UnityEngine
             if (Application.pendingLevel >= 0)
                 Application.LoadLevel(Application.pendingLevel);
         }
+
+        /// <summary>The objects at the scene's root.</summary>
+        public static GameObject[] Roots() { return roots.ToArray(); }
 
         internal static bool InFrame { get { return inFrame; } }
 

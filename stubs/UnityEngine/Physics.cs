@@ -93,7 +93,8 @@ namespace UnityEngine
                 && p.min.z <= q.max.z && q.min.z <= p.max.z;
         }
 
-        // The distance along the ray to where it enters this shape, or -1 when it misses.
+        // The distance along the ray to where it enters this shape, or -1 when it misses or starts
+        // inside.
         internal abstract float RayDistance(Ray ray);
     }
 
@@ -126,12 +127,10 @@ namespace UnityEngine
             float along = Vector3.Dot(toCenter, ray.direction);
             float missSquared = toCenter.sqrMagnitude - along * along;
             float r = WorldRadius;
-            if (missSquared > r * r)
+            if (missSquared > r * r || toCenter.magnitude <= r)
                 return -1;
             float half = Mathf.Sqrt(r * r - missSquared);
-            if (along + half < 0)
-                return -1;
-            return Mathf.Max(along - half, 0);
+            return along - half >= 0 ? along - half : -1;
         }
     }
 
@@ -174,7 +173,7 @@ namespace UnityEngine
                 near = Mathf.Max(near, Mathf.Min(t1, t2));
                 far = Mathf.Min(far, Mathf.Max(t1, t2));
             }
-            return near <= far ? near : -1;
+            return near <= far && near > 0 ? near : -1;
         }
     }
 
