@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>Loads the example's scene and plays it, as the example's host does.</summary>
+static class Game
+{
+    public static void Start(int seed = 7)
+    {
+        Engine.Reset();
+        Random.InitState(seed);
+        GameScene.Load();
+    }
+
+    /// <summary>Runs frames holding the named buttons and keys and the Name=value axes.</summary>
+    public static void Run(int frames, params string[] input)
+    {
+        var buttons = new List<string>();
+        var axes = new Dictionary<string, float>();
+        foreach (string word in input)
+        {
+            string[] axis = word.Split('=');
+            if (axis.Length == 2)
+                axes[axis[0]] = float.Parse(axis[1], System.Globalization.CultureInfo.InvariantCulture);
+            else
+                buttons.Add(word);
+        }
+        Input.SetInput(buttons, axes);
+        Engine.Frames(frames);
+    }
+
+    public static GameObject Player { get { return GameObject.FindWithTag(Tags.Player); } }
+
+    public static PlayerController Ship { get { return Player.GetComponent<PlayerController>(); } }
+
+    public static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+
+    public static float Slider(string name) { return GameObject.Find(name).GetComponent<Slider>().value; }
+
+    /// <summary>A live copy of a prefab of the scene, as the scripts make them.</summary>
+    public static GameObject Spawn(string prefab, Vector3 position)
+    {
+        return Object.Instantiate(FindPrefab(prefab).gameObject, position, Quaternion.identity);
+    }
+
+    static Transform FindPrefab(string name)
+    {
+        foreach (GameObject root in Engine.Roots())
+            if (root.name == "Prefabs")
+                return root.transform.Find(name);
+        return null;
+    }
+
+    public static int Count(string parent)
+    {
+        GameObject go = GameObject.Find(parent);
+        return go == null ? 0 : go.transform.childCount;
+    }
+
+    public static void Teleport(Vector3 position, float yaw = 0f)
+    {
+        Player.transform.position = position;
+        Player.transform.rotation = Quaternion.Euler(0, yaw, 0);
+    }
+}
