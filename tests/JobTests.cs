@@ -143,4 +143,75 @@ public class JobTests
         Game.Run(200, "Fire1");
         Assert.True(rock == null);
     }
+
+    [Fact]
+    public void EnemyTurretsHitThePlayerWithCannonOrBeam()
+    {
+        Game.Spawn("Enemy", new Vector3(0, 0, 8));
+        Game.Run(150);
+        Assert.True(Game.Slider("HealthSlider") <= 90f, "cannon: " + Game.Slider("HealthSlider"));
+
+        Game.Start();
+        Game.Spawn("EnemyBoss", new Vector3(0, 0, 8));
+        Game.Run(50);
+        float health = Game.Slider("HealthSlider");
+        Assert.InRange(health, 99f, 99.99f);
+        Assert.True(GameObject.Find("EnemyBoss(Clone)").GetComponentInChildren<LineRenderer>().enabled);
+    }
+
+    [Fact]
+    public void DeathRespawnsThenEndsTheGameAndRRestarts()
+    {
+        Game.Spawn("Enemy", new Vector3(0, 0, 8));
+        Game.Run(1);
+        PlayerController first = Game.Ship;
+        for (int i = 0; i < 1000 && first != null; i++)
+            Game.Run(1);
+        Assert.True(Game.Slider("HealthSlider") <= 0f);
+        Assert.Equal("Lives: 2", Game.Text("RestartText"));
+        float died = Time.time;
+        Game.Run(50);
+        Assert.Equal("Killed", Game.Text("GameOverText"));
+        while (Game.Player == null)
+            Game.Run(1);
+        Assert.Equal(2f, Time.time - died, 1);
+        Game.Run(1);
+        Assert.Equal(100f, Game.Slider("HealthSlider"));
+
+        Game.Run(2000);
+        Assert.Equal("Game Over!", Game.Text("GameOverText"));
+        Assert.Equal("Press 'R' to Restart", Game.Text("RestartText"));
+        Game.Run(1, "R");
+        Game.Run(2);
+        Assert.Equal("Lives: 3", Game.Text("RestartText"));
+        Assert.Equal("", Game.Text("GameOverText"));
+    }
+
+    [Fact]
+    public void PickupsPayStoreAndRepair()
+    {
+        Game.Run(1);
+        Game.Spawn("KillToken", Vector3.zero);
+        Game.Run(2);
+        Assert.Equal("Credits: 10", Game.Text("CreditsText"));
+        Game.Spawn("WeaponPickup", Vector3.zero);
+        Game.Run(2);
+        Game.Spawn("MineResource", Vector3.zero);
+        Game.Run(2);
+        Assert.Equal("16 / 20", Game.Text("CargoText"));
+        GameObject full = Game.Spawn("WeaponPickup", Vector3.zero);
+        Game.Run(2);
+        Assert.True(full != null);
+        Assert.Equal("16 / 20", Game.Text("CargoText"));
+
+        Object.Instantiate(GameObject.Find("HullRepair"), new Vector3(0, 0, -10), Quaternion.identity);
+        Game.Ship.hullHealthCurrent = 50f;
+        Game.Teleport(new Vector3(-10, 0, 10));
+        Game.Run(2);
+        Assert.Equal(75f, Game.Slider("HealthSlider"));
+        Game.Ship.hullHealthCurrent = 90f;
+        Game.Teleport(new Vector3(0, 0, -10));
+        Game.Run(2);
+        Assert.Equal(100f, Game.Slider("HealthSlider"));
+    }
 }
