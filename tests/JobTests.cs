@@ -214,4 +214,141 @@ public class JobTests
         Game.Run(2);
         Assert.Equal(100f, Game.Slider("HealthSlider"));
     }
+
+    [Fact]
+    public void MiningDrawsTheLaserAndEjectsShardsUntilExhausted()
+    {
+        Mineable rock = GameObject.Find("Rock").GetComponent<Mineable>();
+        Game.Run(1);
+        Game.Teleport(new Vector3(9, 0, 0));
+        Game.Run(5);
+        Game.Run(1, "Jump");
+        Assert.True(Game.Player.GetComponentInChildren<LineRenderer>().enabled);
+        Game.Run(20, "Jump");
+        Assert.True(rock.mineableResourcesAmount < 5f);
+        Assert.True(Game.Count("_asteroids") > 0);
+        Game.Run(200, "Jump");
+        Assert.Equal(0f, rock.mineableResourcesAmount);
+        System.Func<int> shards = () => System.Array.FindAll(GameObject.FindGameObjectsWithTag(Tags.SpaceDebris), g => g.name == "AsteroidShard(Clone)").Length;
+        int before = shards();
+        Game.Run(50, "Jump");
+        Assert.Equal(before, shards());
+    }
+
+    [Fact]
+    public void ShopPausesSellsAndRefuses()
+    {
+        Game.Run(1);
+        GameObject shop = GameObject.Find("ShopStation");
+        Game.Teleport(new Vector3(-19, 0, 0));
+        Game.Run(2);
+        Assert.NotNull(GameObject.Find("ShopActivator"));
+        shop.SendMessage("ActivateMenu");
+        Assert.Equal(0f, Time.timeScale);
+        shop.SendMessage("BuyGun");
+        Assert.Equal("You don't have enough credits boy!", Game.Text("ShopStatusText"));
+        Assert.Equal("Credits: 0", Game.Text("CreditsText"));
+
+        Game.Ship.AddCredits(200);
+        shop.SendMessage("BuyGun");
+        Assert.Equal("You just added another cannon", Game.Text("ShopStatusText"));
+        Assert.NotNull(Game.Ship.weapon2);
+        shop.SendMessage("UpgradeWeapon");
+        Assert.Equal("You just upgraded your primary weapon", Game.Text("ShopStatusText"));
+        Assert.Equal(UpgradeLevel.Level4, Game.Ship.weapon.GetUpgradeLevel());
+        Game.Ship.hullHealthCurrent = 60f;
+        shop.SendMessage("FixHull", 25);
+        Assert.Equal("You just fixed your hull by 25 points", Game.Text("ShopStatusText"));
+        Assert.Equal("Credits: 45", Game.Text("CreditsText"));
+        Assert.Equal(85f, Game.Slider("HealthSlider"));
+        shop.SendMessage("UpgradeWeapon");
+        Assert.Equal("Credits: 45", Game.Text("CreditsText"));
+
+        shop.SendMessage("LeaveShop");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(GameObject.Find("ShopMenuPanel"));
+        Game.Teleport(new Vector3(0, 0, 0));
+        Game.Run(2);
+        Assert.Null(GameObject.Find("ShopActivator"));
+    }
+
+    [Fact]
+    public void MothershipSectionsTakeHitsAndTurretsDefend()
+    {
+        GameObject.Find("Mothership").GetComponent<MothershipController>().startHealth = 15f;
+        Game.Run(60);
+        string[] sliders = { "ScannersSlider", "FuelSlider", "EnginesSlider" };
+        Vector3[] spots = { new Vector3(0, 0, -20), new Vector3(-6, 0, -30), new Vector3(0, 0, -60) };
+        float[] yaws = { 180, 180, 0 };
+        for (int i = 0; i < 3; i++)
+        {
+            Game.Teleport(spots[i], yaws[i]);
+            Game.Run(50, "Fire1");
+            Game.Run(50);
+            Assert.True(Game.Slider(sliders[i]) < 1000f, sliders[i]);
+        }
+        Game.Teleport(new Vector3(12, 0, -40), 270);
+        Game.Run(80, "Fire1");
+        Assert.Null(GameObject.Find("Mothership"));
+
+        Game.Start();
+        GameObject enemy = Game.Spawn("Enemy", new Vector3(14, 0, -28));
+        enemy.GetComponent<EnemyMover>().enginesOn = false;
+        Game.Run(100);
+        Transform turret = GameObject.Find("Hardpoint2").transform.GetChild(0);
+        Vector3 toEnemy = enemy.transform.position - turret.position;
+        Assert.True(Vector3.Dot(turret.forward, toEnemy.normalized) > 0.99f, "turned to the enemy");
+        Assert.True(GameObject.Find("ObjectUiCanvas").GetComponentInChildren<Slider>().value < 30f, "shot the enemy");
+    }
+
+    [Fact]
+    public void EscapePausesAndResumes()
+    {
+        Game.Run(60);
+        Game.Run(1, "Escape");
+        Assert.True(GameObject.Find("PauseMenu").GetComponent<Canvas>().enabled);
+        Assert.Equal(0f, Time.timeScale);
+        Game.Run(20, "Vertical=1");
+        Assert.Equal(Vector3.zero, Game.Player.transform.position);
+        Game.Run(1);
+        Game.Run(1, "Escape");
+        Assert.False(GameObject.Find("PauseMenu").GetComponent<Canvas>().enabled);
+        Game.Run(20, "Vertical=1");
+        Assert.True(Game.Player.transform.position.z > 0.5f);
+    }
+
+    [Fact]
+    public void MinimapIconsAndHealthBarsFollow()
+    {
+        GameObject enemy = Game.Spawn("Enemy", new Vector3(10, 0, 30));
+        Game.Run(60);
+        Game.Run(30, "Horizontal=-1");
+        Transform icons = GameObject.Find("MinimapCanvas").transform;
+        Assert.Equal(enemy.transform.position, icons.GetChild(0).position);
+        Assert.Equal(Game.Player.transform.position, icons.GetChild(1).position);
+        RectTransform bar = (RectTransform)GameObject.Find("ObjectUiCanvas").transform.GetChild(0);
+        Vector3 screen = Camera.main.WorldToScreenPoint(enemy.transform.position);
+        Assert.Equal(screen.x, bar.anchoredPosition.x, 1);
+        Assert.Equal(screen.y, bar.anchoredPosition.y, 1);
+    }
+
+    [Fact]
+    public void ClickingAnObjectLogsIt()
+    {
+        var output = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            Game.Run(1);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(-10, 0, 10));
+            Game.Run(1, "Mouse0");
+            Game.Run(1);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.Contains("click hit gameobject: HullRepair (UnityEngine.GameObject)", output.ToString());
+    }
 }
