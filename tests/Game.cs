@@ -40,14 +40,14 @@ static class Game
     /// <summary>A live copy of a prefab of the scene, as the scripts make them.</summary>
     public static GameObject Spawn(string prefab, Vector3 position)
     {
-        return Object.Instantiate(FindPrefab(prefab).gameObject, position, Quaternion.identity);
+        return Object.Instantiate(Prefab(prefab), position, Quaternion.identity);
     }
 
-    static Transform FindPrefab(string name)
+    public static GameObject Prefab(string name)
     {
         foreach (GameObject root in Engine.Roots())
             if (root.name == "Prefabs")
-                return root.transform.Find(name);
+                return root.transform.Find(name).gameObject;
         return null;
     }
 
