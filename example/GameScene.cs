@@ -169,9 +169,7 @@ public static class GameScene
         Camera("MinimapCamera", 100f);
 
         // The shop station to the west.
-        GameObject shop = new GameObject("ShopStation");
-        shop.tag = Tags.ShopStation;
-        shop.transform.position = new Vector3(-25, 0, 0);
+        GameObject shop = Root("ShopStation", new Vector3(-25, 0, 0), Tags.ShopStation);
         Sphere(shop, 5f, true);
         PlayerShopController psc = shop.AddComponent<PlayerShopController>();
         psc.guiActivator = activator;
@@ -182,8 +180,7 @@ public static class GameScene
         shop.AddComponent<ShopStationController>();
 
         // The big mineable asteroid to the east.
-        GameObject big = new GameObject("BigAsteroid");
-        big.transform.position = new Vector3(18, 0, 0);
+        GameObject big = Root("BigAsteroid", new Vector3(18, 0, 0));
         GameObject rock = Child(big, "Rock", Vector3.zero, Tags.SpaceDebris);
         Mineable mineable = rock.AddComponent<Mineable>();
         mineable.mineableResourcesAmount = 5f;
@@ -199,18 +196,14 @@ public static class GameScene
         rock.AddComponent<MineableAsteroidCollider>().weaponImpactedOnSurfacePrefab = explosion;
         rock.AddComponent<BigAsteroidController>().enemyHitExplosion = explosion;
 
-        GameObject repair = new GameObject("HullRepair");
-        repair.tag = Tags.Pickupable;
-        repair.transform.position = new Vector3(-10, 0, 10);
+        GameObject repair = Root("HullRepair", new Vector3(-10, 0, 10), Tags.Pickupable);
         Sphere(repair, 0.5f, true);
         HullRepair hr = repair.AddComponent<HullRepair>();
         hr.value = 25;
         hr.pickupEffect = explosion;
 
         // The mothership to the south, with its sections, turrets and cargo bay.
-        GameObject mothership = new GameObject("Mothership");
-        mothership.tag = Tags.MotherShip;
-        mothership.transform.position = new Vector3(0, 0, -40);
+        GameObject mothership = Root("Mothership", new Vector3(0, 0, -40), Tags.MotherShip);
         Body(mothership).mass = 100f;
         mothership.AddComponent<BoxCollider>().size = new Vector3(8, 2, 16);
         MothershipController mc = mothership.AddComponent<MothershipController>();
@@ -228,17 +221,13 @@ public static class GameScene
         Child(mothership, "CargoBay").AddComponent<CargoHold>();
 
         // Enemy spawners: a ring to the north, one that spawns while the player stays, a fleet and a manager.
-        GameObject ring = new GameObject("EnemySpawner");
-        ring.tag = Tags.EnemySpawnPoints;
-        ring.transform.position = new Vector3(0, 0, 40);
+        GameObject ring = Root("EnemySpawner", new Vector3(0, 0, 40), Tags.EnemySpawnPoints);
         Sphere(ring, 5f, true);
         EnemySpawner es = ring.AddComponent<EnemySpawner>();
         es.enemy = enemy;
         es.numberEnemies = 2;
 
-        GameObject presence = new GameObject("EnemySpawnWithPresence");
-        presence.tag = Tags.EnemySpawnPoints;
-        presence.transform.position = new Vector3(40, 0, 40);
+        GameObject presence = Root("EnemySpawnWithPresence", new Vector3(40, 0, 40), Tags.EnemySpawnPoints);
         Sphere(presence, 8f, true);
         EnemySpawnWithPresence esp = presence.AddComponent<EnemySpawnWithPresence>();
         esp.enemyPrefab = enemy;
@@ -246,8 +235,7 @@ public static class GameScene
         esp.numberOfEnemies = 1;
         Child(presence, "SpawnPoint", new Vector3(0, 0, 12));
 
-        GameObject fleet = new GameObject("FleetSpawner");
-        fleet.transform.position = new Vector3(-40, 0, 60);
+        GameObject fleet = Root("FleetSpawner", new Vector3(-40, 0, 60));
         FleetSpawner fs = fleet.AddComponent<FleetSpawner>();
         fs.initialWait = 60f;
         fs.timeBetweenWaves = 60f;
@@ -266,6 +254,15 @@ public static class GameScene
     static GameObject Prefab(string name, string tag = null)
     {
         return Child(prefabs, name, Vector3.zero, tag);
+    }
+
+    static GameObject Root(string name, Vector3 position, string tag = null)
+    {
+        var go = new GameObject(name);
+        go.transform.position = position;
+        if (tag != null)
+            go.tag = tag;
+        return go;
     }
 
     static GameObject Child(GameObject parent, string name, Vector3 localPosition = default(Vector3), string tag = null)
