@@ -88,6 +88,7 @@ public static class GameScene
         pc.collisionEffectPrebab = spark;
         player.AddComponent<CargoHold>().initialCapacity = 20;
         player.AddComponent<IconMinimap>().spritePrefab = icon;
+        // The laser's own kinematic body keeps its wide trigger from reporting to the ship's scripts.
         GameObject laser = Child(player, "MiningLaser", Vector3.zero, Tags.Proximity);
         laser.AddComponent<MiningLaserController>();
         laser.AddComponent<LineRenderer>().enabled = false;
