@@ -21,7 +21,7 @@ namespace UnityEngine
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<Invocation> invocations = new List<Invocation>();
         static List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         class Invocation
         {
@@ -150,8 +150,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.FullName + "." + name;
-            if (methods.TryGetValue(key, out MethodInfo found))
+            if (methods.TryGetValue((type, name), out MethodInfo found))
                 return found;
             for (Type t = type; t is object && found is null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -160,7 +159,7 @@ namespace UnityEngine
                         found = m;
                         break;
                     }
-            methods[key] = found;
+            methods[(type, name)] = found;
             return found;
         }
 
@@ -275,7 +274,6 @@ namespace UnityEngine
                         Call(script, "OnDestroy");
                 foreach (Transform child in go.transform.children.ToArray())
                     DestroyNow(child.gameObject);
-                go.destroyed = true;
                 if (go.transform.parent is object)
                     go.transform.parent.children.Remove(go.transform);
                 else
@@ -285,7 +283,6 @@ namespace UnityEngine
             {
                 if (component is MonoBehaviour script && script.awoken)
                     Call(script, "OnDestroy");
-                component.destroyed = true;
                 component.gameObject.components.Remove(component);
             }
             obj.destroyed = true;

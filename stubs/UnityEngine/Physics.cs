@@ -229,13 +229,14 @@ namespace UnityEngine
                     body.Step(dt);
 
             List<Collider> colliders = LiveColliders();
+            Rigidbody[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
             var now = new Dictionary<long, bool>();
             var pairs = new Dictionary<long, Collider[]>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if ((ra is null && rb is null) || ReferenceEquals(ra, rb) || !a.Overlaps(b))
                         continue;
                     long key = Key(a, b);
