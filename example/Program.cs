@@ -40,21 +40,27 @@ public static class Program
         return float.Parse(word, CultureInfo.InvariantCulture);
     }
 
-    // "<frames> [names…]": holds the named buttons and keys and sets the Name=value axes.
+    // "<frames> [names…]": runs that many frames holding the names.
     static void Run(string[] words)
+    {
+        Hold(words, 1);
+        Engine.Frames(int.Parse(words[0]));
+    }
+
+    /// <summary>Holds the named buttons and keys and sets the Name=value axes, from names[first] on.</summary>
+    public static void Hold(string[] names, int first)
     {
         var buttons = new List<string>();
         var axes = new Dictionary<string, float>();
-        for (int i = 1; i < words.Length; i++)
+        for (int i = first; i < names.Length; i++)
         {
-            string[] axis = words[i].Split('=');
+            string[] axis = names[i].Split('=');
             if (axis.Length == 2)
                 axes[axis[0]] = Number(axis[1]);
             else
-                buttons.Add(words[i]);
+                buttons.Add(names[i]);
         }
         Input.SetInput(buttons, axes);
-        Engine.Frames(int.Parse(words[0]));
     }
 
     // What a UI button's OnClick does: calls the method on the scripts of the named object.

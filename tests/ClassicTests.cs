@@ -48,8 +48,7 @@ public class ClassicTests
         pc.shotSpawn = Make("ShotSpawn", new Vector3(0, 0, 1), "Untagged", ship).transform;
         pc.fireRate = 0.25f;
         Engine.Frames(1);
-        Input.SetInput(new[] { "Fire1" }, new System.Collections.Generic.Dictionary<string, float> { { "Horizontal", 1 } });
-        Engine.Frames(100);
+        Game.Run(100, "Fire1", "Horizontal=1");
         Assert.InRange(ship.transform.position.x, 5f, 5.21f);
         Assert.Equal(0f, ship.transform.position.y);
         Assert.Equal(320f, ship.transform.rotation.eulerAngles.z, 1);
@@ -132,21 +131,11 @@ public class ClassicTests
         body.AddComponent<SphereCollider>();
         body.AddComponent<Rigidbody>().velocity = new Vector3(10, 0, 0);
 
-        var output = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
-        try
-        {
-            Engine.Frames(30);
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
+        string output = Game.Output(() => Engine.Frames(30));
         Assert.Equal(0, Count("Bolt(Clone)"));
         Assert.Equal(1, Count("Spark(Clone)"));
-        Assert.Contains("Wall-TestCollider -- ", output.ToString());
-        Assert.Contains("Block-TestCollider OnCollisionEnter", output.ToString());
+        Assert.Contains("Wall-TestCollider -- ", output);
+        Assert.Contains("Block-TestCollider OnCollisionEnter", output);
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,18 +14,25 @@ static class Game
     /// <summary>Runs frames holding the named buttons and keys and the Name=value axes.</summary>
     public static void Run(int frames, params string[] input)
     {
-        var buttons = new List<string>();
-        var axes = new Dictionary<string, float>();
-        foreach (string word in input)
-        {
-            string[] axis = word.Split('=');
-            if (axis.Length == 2)
-                axes[axis[0]] = float.Parse(axis[1], System.Globalization.CultureInfo.InvariantCulture);
-            else
-                buttons.Add(word);
-        }
-        Input.SetInput(buttons, axes);
+        Program.Hold(input, 0);
         Engine.Frames(frames);
+    }
+
+    /// <summary>What the console shows while run runs.</summary>
+    public static string Output(System.Action run)
+    {
+        var output = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     public static GameObject Player { get { return GameObject.FindWithTag(Tags.Player); } }

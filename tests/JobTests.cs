@@ -335,20 +335,13 @@ public class JobTests
     [Fact]
     public void ClickingAnObjectLogsIt()
     {
-        var output = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
-        try
+        string output = Game.Output(() =>
         {
             Game.Run(1);
             Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(-10, 0, 10));
             Game.Run(1, "Mouse0");
             Game.Run(1);
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        Assert.Contains("click hit gameobject: HullRepair (UnityEngine.GameObject)", output.ToString());
+        });
+        Assert.Contains("click hit gameobject: HullRepair (UnityEngine.GameObject)", output);
     }
 }
