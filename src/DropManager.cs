@@ -30,7 +30,8 @@ public class DropManager :Singleton<DropManager>
 	public void DropRandom (Vector3 position)
 	{
 		// The int overload excludes 3, so each of the three prefabs is equally likely.
+		// Like credits, the pickup lands on the y=0 plane whatever the height given.
 		GameObject pickup = allPickups [Random.Range (0, 3)];
-		Instantiate (pickup, position, Quaternion.identity);
+		Instantiate (pickup, new Vector3 (position.x, 0, position.z), Quaternion.identity);
 	}
 }

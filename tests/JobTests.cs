@@ -118,7 +118,12 @@ public class JobTests
         Game.Run(400, "Fire1");
         Assert.True(enemy == null);
         Assert.Equal("Score: 10", Game.Text("ScoreText"));
-        Assert.NotEmpty(GameObject.FindGameObjectsWithTag(Tags.Pickupable));
+        GameObject drop = System.Array.Find(GameObject.FindGameObjectsWithTag(Tags.Pickupable), g => g.name.EndsWith("(Clone)"));
+        Assert.Equal(0f, drop.transform.position.y);
+
+        Game.Run(100, "Vertical=1");
+        Assert.True(drop == null, "collected");
+        Assert.True(Game.Text("CreditsText") != "Credits: 0" || Game.Text("CargoText") != "0 / 20");
     }
 
     [Fact]
