@@ -75,7 +75,7 @@ public static class Program
             target.SendMessage(words[2]);
     }
 
-    /// <summary>Each Text and Slider of the HUDs, then each active root object.</summary>
+    /// <summary>Each Text and Slider of the HUDs, then each active root object and its active children.</summary>
     public static void Show()
     {
         Console.WriteLine("--- screen at " + Time.time.ToString("F2", CultureInfo.InvariantCulture) + " s");
@@ -89,6 +89,16 @@ public static class Program
             }
         foreach (GameObject root in Engine.Roots())
             if (root.activeSelf)
-                Console.WriteLine("  [" + root.name + "] at " + root.transform.position + ", " + root.transform.childCount + " children");
+            {
+                Canvas canvas = root.GetComponent<Canvas>();
+                Console.WriteLine("  [" + root.name + "] at " + root.transform.position + ", " + root.transform.childCount + " children"
+                    + (canvas != null && !canvas.enabled ? ", hidden" : ""));
+                for (int i = 0; i < root.transform.childCount; i++)
+                {
+                    Transform child = root.transform.GetChild(i);
+                    if (child.gameObject.activeSelf)
+                        Console.WriteLine("      " + child.name + " at " + (child is RectTransform ? ((RectTransform)child).anchoredPosition.ToString() : child.position.ToString()));
+                }
+            }
     }
 }
