@@ -8,8 +8,9 @@ public class AsteroidController : MonoBehaviour
 	public GameObject explosion;
 	public GameObject enemyHitExplosion;
 
-	// Use this for initialization
-	void Start ()
+	// Use this for initialization; Awake runs at Instantiate, so a split-off piece's SetHealth
+	// comes after it.
+	void Awake ()
 	{
 		health = startHealth;
 
@@ -39,6 +40,7 @@ public class AsteroidController : MonoBehaviour
 			if (weaponFireDamage == null || weaponFireDamage.Weapon == null)
 			{
 				ObjectUtils.LogCollider (this, other, "No weapon in weaponFireDamage");
+				return;
 			}
 
 			// The hit effect spawns where the shot is, before damage is applied.

@@ -45,10 +45,9 @@ public class EnemySpawnWithPresence : MonoBehaviour
 	}
 
 	private void SpawnEnemies() {
-		// All the coroutines share the same 0.3 second wait, so every enemy in a batch appears
-		// together at the same point.
+		// Each enemy of a batch waits 0.3 seconds longer than the one before.
 		for (int i = 0; i < numberOfEnemies; i++) {
-			StartCoroutine("SpawnEnemy", 0.3f);
+			StartCoroutine("SpawnEnemy", 0.3f * (i + 1));
 		}
 	}
 

@@ -50,8 +50,8 @@ public class HitEnemy : MonoBehaviour
 			WeaponFireDamage weaponFireDamage = other.gameObject.GetComponent<WeaponFireDamage>();
 			if (weaponFireDamage.Weapon == null) {
 				ObjectUtils.LogCollider(this, other, "** No weapon in weaponFireDamage");
+				return;
 			}
-			// A missing weapon is only logged; the next line still dereferences it.
 			GameObject bullet = weaponFireDamage.Weapon.Owner;
 			// ignore our own bullets (bleh!)
 			if (!bullet || bullet.tag == Tags.Enemy) 

@@ -71,9 +71,8 @@ public class Mineable : MonoBehaviour
             Vector3 parentSize = asteroidShard.transform.localScale;
 
             float scaleDown = Random.Range(shardScaleMin, shardScaleMax);
-            // This subtracts a fraction of the scale, so a draw above 1 (the default max is 2)
-            // makes the scale negative or zero.
-            asteroidShard.transform.localScale -= parentSize * scaleDown;
+            // The shard is the prefab's scale times a draw between shardScaleMin and shardScaleMax.
+            asteroidShard.transform.localScale = parentSize * scaleDown;
 
             Rigidbody asteroidShardRigidBody = asteroidShard.GetComponent<Rigidbody>();
 			PropelRigidbody(asteroidShardRigidBody, directionMinPointToLaser);

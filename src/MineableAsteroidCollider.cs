@@ -26,7 +26,8 @@ public class MineableAsteroidCollider : MonoBehaviour
 			GameObject spawnedExplosion = Instantiate (weaponImpactedOnSurfacePrefab, other.gameObject.transform.position, rotation) as GameObject;
 			ObjectUtils.SetParentForExplosions (spawnedExplosion);
 
-			weaponFireDamage.Impacted (gameObject);
+			if (weaponFireDamage != null)
+				weaponFireDamage.Impacted (gameObject);
 		}
 
 	}

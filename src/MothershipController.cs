@@ -12,6 +12,7 @@ public class MothershipController : MonoBehaviour, CargoHoldListener
 
 	public float startHealth = 1000f;
 	float health;
+	bool destroyed;
 
 	private float healthEngines = 1000f;
 	private float healthScanners = 1000f;
@@ -51,11 +52,10 @@ public class MothershipController : MonoBehaviour, CargoHoldListener
 			health -= CalcDamage(damage);
 			hud.SetHealth(health);
 
-			if (health <= 0) {
+			if (health <= 0 && !destroyed) {
+				destroyed = true;
 				GameObject thisExplosion =  Instantiate(explosion, transform.position, Quaternion.identity) as GameObject;
 				ObjectUtils.SetParentForExplosions(thisExplosion);
-				// Repeated hits once health reaches zero can spawn more explosions before the
-				// destroy takes effect.
 				Destroy(gameObject);
 			}
 		}

@@ -24,11 +24,10 @@ public class MothershipMover : MonoBehaviour
 	// fix rotation on x and z - should only be rotated around y
 	void FixXZRotation() {
 		Vector3 euler = GetComponent<Rigidbody>().rotation.eulerAngles;
-		// Euler angles run 0 to 360, so a small negative tilt reads near 360 and also triggers
-		// here.
-		if (Mathf.Abs(euler.x) > 5f || Mathf.Abs(euler.z) > 5f) {
-			// The target is the identity, which also pulls y back to zero, not only x and z.
-			Quaternion qOld = Quaternion.Euler(0f, 0f, 0f);
+		// Euler angles run 0 to 360, so a small negative tilt reads near 360.
+		if ((euler.x > 5f && euler.x < 355f) || (euler.z > 5f && euler.z < 355f)) {
+			// The target keeps the heading (y) and levels x and z.
+			Quaternion qOld = Quaternion.Euler(0f, euler.y, 0f);
 			Quaternion qNew = Quaternion.Lerp(GetComponent<Rigidbody>().rotation, qOld, 20f * Time.deltaTime);
 			GetComponent<Rigidbody>().MoveRotation(qNew);
 		}

@@ -9,12 +9,11 @@ public class Mover : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// With a target, the direction runs from the world origin to the target, not from this
-		// object; a target at the origin gives zero velocity.
+		// With a target, the direction runs from this object to the target.
 		if (target == null)
 			GetComponent<Rigidbody> ().velocity = transform.forward * speed;
 		else
-			GetComponent<Rigidbody>().velocity = target.position.normalized * speed;
+			GetComponent<Rigidbody>().velocity = (target.position - transform.position).normalized * speed;
 	}
 
 	void FixedUpdate ()

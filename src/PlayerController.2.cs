@@ -40,6 +40,7 @@ public class PlayerController : MonoBehaviour, BuyerInteractionDelegate, DamageR
     private HudController hudController;
     private Vector3 lastMousePosition;
     private float timeLastMovedMouse;
+    private bool destroyed;
     
     void Start ()
     {
@@ -112,9 +113,9 @@ public class PlayerController : MonoBehaviour, BuyerInteractionDelegate, DamageR
     private void FixXZRotation()
     {
         Vector3 rotation = GetComponent<Rigidbody>().rotation.eulerAngles;
-        // Only pitch or roll above 5 degrees is corrected; yaw is kept and the ship eases back
-        // toward level.
-        if (Mathf.Abs( rotation.x ) > 5f || Mathf.Abs( rotation.z ) > 5f)
+        // Only pitch or roll above 5 degrees either way is corrected (Euler angles run 0 to 360);
+        // yaw is kept and the ship eases back toward level.
+        if ((rotation.x > 5f && rotation.x < 355f) || (rotation.z > 5f && rotation.z < 355f))
         {
             var correctedRotation = Quaternion.Euler( 0f, rotation.y, 0f );
             var slerpRotation = Quaternion.Lerp( 
@@ -318,16 +319,17 @@ public class PlayerController : MonoBehaviour, BuyerInteractionDelegate, DamageR
 	}
 
     /// <summary>
-    /// No upper clamp here. At 0 or below the explosion spawns, GameController.Killed runs and the
-    /// ship is destroyed.
+    /// No upper clamp here. The first time it reaches 0 or below the explosion spawns,
+    /// GameController.Killed runs and the ship is destroyed.
     /// </summary>
     private void UpdateDamage( float damage, Vector3 position )
     {        
         hullHealthCurrent -= damage;
         hudController.SetHealth( hullHealthCurrent );
                
-	    if (hullHealthCurrent <= 0)
+	    if (hullHealthCurrent <= 0 && !destroyed)
 	    {
+	        destroyed = true;
 	        GameObject explode = Instantiate(
 	            playerExplosion,
 	            position,
@@ -476,10 +478,10 @@ public class PlayerController : MonoBehaviour, BuyerInteractionDelegate, DamageR
     {
         hullHealthCurrent += hullPoints;
 
-        // Caps at 100.
-        if (hullHealthCurrent > 100f)
+        // Caps at the ship's hullHealth.
+        if (hullHealthCurrent > hullHealth)
         {
-            hullHealthCurrent = 100f;
+            hullHealthCurrent = hullHealth;
         }
 
         hudController.SetHealth( hullHealthCurrent );

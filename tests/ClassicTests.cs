@@ -73,9 +73,15 @@ public class ClassicTests
         scroller.tileSizeZ = 10f;
         Make("Short", Vector3.zero).AddComponent<Done_DestroyByTime>().lifetime = 1f;
         Make("Long", Vector3.zero).AddComponent<DestroyByTime>().lifetime = 2f;
+        GameObject homing = Make("Homing", new Vector3(10, 0, 0));
+        homing.AddComponent<Rigidbody>();
+        Mover mover = homing.AddComponent<Mover>();
+        mover.speed = 2f;
+        mover.target = Make("Target", new Vector3(10, 0, 10)).transform;
 
         Engine.Frames(75);
         Assert.True(Vector3.Distance(new Vector3(30, 0, 0), shot.transform.position) < 0.01f, "moved: " + shot.transform.position);
+        Assert.True(Vector3.Distance(new Vector3(10, 0, 3), homing.transform.position) < 0.01f, "moved to its target: " + homing.transform.position);
         Assert.InRange(tumbler.GetComponent<Rigidbody>().angularVelocity.magnitude, 0.01f, 2f);
         Assert.InRange(rotator.GetComponent<Rigidbody>().angularVelocity.magnitude, 0.01f, 2f);
         Assert.InRange(Quaternion.Angle(Quaternion.identity, kinematic.transform.rotation), 133f, 136f);

@@ -18,12 +18,14 @@ static class Game
         Engine.Frames(frames);
     }
 
-    /// <summary>What the console shows while run runs.</summary>
+    /// <summary>What the console and its error stream show while run runs.</summary>
     public static string Output(System.Action run)
     {
         var output = new System.IO.StringWriter();
         System.IO.TextWriter console = System.Console.Out;
+        System.IO.TextWriter error = System.Console.Error;
         System.Console.SetOut(output);
+        System.Console.SetError(output);
         try
         {
             run();
@@ -31,6 +33,7 @@ static class Game
         finally
         {
             System.Console.SetOut(console);
+            System.Console.SetError(error);
         }
         return output.ToString();
     }

@@ -145,6 +145,12 @@ public class JobTests
         Game.Run(20);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag(Tags.SpaceDebris).Length - 1);
         Assert.True(rock.transform.localScale.x < 0.76f);
+        GameObject shot = Game.Spawn("Bolt", new Vector3(-80, 0, 80));
+        WeaponFireDamage damage = shot.GetComponent<WeaponFireDamage>();
+        // Each roll of 10.55, with a crit or without, lies between 10 and 20.
+        damage.Weapon = WeaponFactory.GetWeapon(new WeaponDescriptor(WeaponId.CannonMarkez1, WeaponType.Cannon, "", 10.55f, 1f, 0f, 50, 5), Game.Player);
+        Assert.True(GameObject.Find("Asteroid(Clone)(Clone)").GetComponent<AsteroidController>().CauseDamage(shot, damage), "the piece has half the start health");
+        Object.Destroy(shot);
         Game.Run(200, "Fire1");
         Assert.True(rock == null);
     }
@@ -190,6 +196,15 @@ public class JobTests
         Game.Run(2);
         Assert.Equal("Lives: 3", Game.Text("RestartText"));
         Assert.Equal("", Game.Text("GameOverText"));
+
+        GameObject shot = Game.Spawn("Bolt", new Vector3(-80, 0, 80));
+        WeaponFireDamage damage = shot.GetComponent<WeaponFireDamage>();
+        damage.Weapon = WeaponFactory.GetWeapon(Weapons.GetWeaponDescriptor(WeaponId.CannonMarkez1), new GameObject("Gunship"));
+        Game.Ship.hullHealthCurrent = 5f;
+        Game.Ship.CauseDamageByWeapon(shot, damage);
+        Game.Ship.CauseDamageByWeapon(shot, damage);
+        Game.Run(1);
+        Assert.Equal("Lives: 2", Game.Text("RestartText"));
     }
 
     [Fact]
@@ -224,6 +239,7 @@ public class JobTests
     public void MiningDrawsTheLaserAndEjectsShardsUntilExhausted()
     {
         Mineable rock = GameObject.Find("Rock").GetComponent<Mineable>();
+        rock.shardScaleMax = 2f;
         Game.Run(1);
         Game.Teleport(new Vector3(9, 0, 0));
         Game.Run(5);
@@ -232,6 +248,8 @@ public class JobTests
         Game.Run(20, "Jump");
         Assert.True(rock.mineableResourcesAmount < 5f);
         Assert.True(Game.Count("_asteroids") > 0);
+        foreach (GameObject shard in GameObject.FindGameObjectsWithTag(Tags.SpaceDebris))
+            Assert.True(shard.transform.localScale.x > 0f, "shard scale: " + shard.transform.localScale);
         Game.Run(200, "Jump");
         Assert.Equal(0f, rock.mineableResourcesAmount);
         System.Func<int> shards = () => System.Array.FindAll(GameObject.FindGameObjectsWithTag(Tags.SpaceDebris), g => g.name == "AsteroidShard(Clone)").Length;
@@ -304,6 +322,13 @@ public class JobTests
         Vector3 toEnemy = enemy.transform.position - turret.position;
         Assert.True(Vector3.Dot(turret.forward, toEnemy.normalized) > 0.99f, "turned to the enemy");
         Assert.True(GameObject.Find("ObjectUiCanvas").GetComponentInChildren<Slider>().value < 30f, "shot the enemy");
+
+        Game.Start();
+        Rigidbody ship = GameObject.Find("Mothership").GetComponent<Rigidbody>();
+        ship.rotation = Quaternion.Euler(20, 90, 0);
+        Game.Run(50);
+        Assert.True(ship.rotation.eulerAngles.x <= 5f, "levelled: " + ship.rotation.eulerAngles);
+        Assert.Equal(90f, ship.rotation.eulerAngles.y, 0);
     }
 
     [Fact]

@@ -39,6 +39,14 @@ public class SceneRulesTests
         Game.Run(2);
         Slider bar = GameObject.Find("ObjectUiCanvas").GetComponentInChildren<Slider>();
         Assert.Equal(30f, bar.value);
+        string output = Game.Output(() =>
+        {
+            Game.Spawn("Bolt", enemy.transform.position);
+            Game.Spawn("Bolt", Game.Spawn("Asteroid", new Vector3(-30, 0, 30)).transform.position);
+            Game.Run(2);
+        });
+        Assert.DoesNotContain("Exception", output);
+        Assert.Equal(30f, bar.value);
         ShotAt(enemy.transform.position, Game.Player);
         Game.Run(2);
         Assert.True(bar.value < 30f);
