@@ -52,6 +52,14 @@ static class Game
         return Object.Instantiate(Prefab(prefab), position, Quaternion.identity);
     }
 
+    /// <summary>A still shot of the scene's Bolt, fired by a weapon of that descriptor owned by owner.</summary>
+    public static GameObject Shot(Vector3 position, WeaponDescriptor weapon, GameObject owner)
+    {
+        GameObject shot = Spawn("Bolt", position);
+        shot.GetComponent<WeaponFireDamage>().Weapon = WeaponFactory.GetWeapon(weapon, owner);
+        return shot;
+    }
+
     public static GameObject Prefab(string name)
     {
         foreach (GameObject root in Engine.Roots())

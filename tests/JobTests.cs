@@ -145,10 +145,9 @@ public class JobTests
         Game.Run(20);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag(Tags.SpaceDebris).Length - 1);
         Assert.True(rock.transform.localScale.x < 0.76f);
-        GameObject shot = Game.Spawn("Bolt", new Vector3(-80, 0, 80));
-        WeaponFireDamage damage = shot.GetComponent<WeaponFireDamage>();
         // Each roll of 10.55, with a crit or without, lies between 10 and 20.
-        damage.Weapon = WeaponFactory.GetWeapon(new WeaponDescriptor(WeaponId.CannonMarkez1, WeaponType.Cannon, "", 10.55f, 1f, 0f, 50, 5), Game.Player);
+        GameObject shot = Game.Shot(new Vector3(-80, 0, 80), new WeaponDescriptor(WeaponId.CannonMarkez1, WeaponType.Cannon, "", 10.55f, 1f, 0f, 50, 5), Game.Player);
+        WeaponFireDamage damage = shot.GetComponent<WeaponFireDamage>();
         Assert.True(GameObject.Find("Asteroid(Clone)(Clone)").GetComponent<AsteroidController>().CauseDamage(shot, damage), "the piece has half the start health");
         Object.Destroy(shot);
         Game.Run(200, "Fire1");
@@ -197,9 +196,8 @@ public class JobTests
         Assert.Equal("Lives: 3", Game.Text("RestartText"));
         Assert.Equal("", Game.Text("GameOverText"));
 
-        GameObject shot = Game.Spawn("Bolt", new Vector3(-80, 0, 80));
+        GameObject shot = Game.Shot(new Vector3(-80, 0, 80), Weapons.GetWeaponDescriptor(WeaponId.CannonMarkez1), new GameObject("Gunship"));
         WeaponFireDamage damage = shot.GetComponent<WeaponFireDamage>();
-        damage.Weapon = WeaponFactory.GetWeapon(Weapons.GetWeaponDescriptor(WeaponId.CannonMarkez1), new GameObject("Gunship"));
         Game.Ship.hullHealthCurrent = 5f;
         Game.Ship.CauseDamageByWeapon(shot, damage);
         Game.Ship.CauseDamageByWeapon(shot, damage);

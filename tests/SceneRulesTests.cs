@@ -14,9 +14,7 @@ public class SceneRulesTests
     // A still shot of a weapon owned by owner, where the target is.
     static void ShotAt(Vector3 position, GameObject owner)
     {
-        GameObject shot = Game.Spawn("Bolt", position);
-        Weapon weapon = WeaponFactory.GetWeapon(Weapons.GetWeaponDescriptor(WeaponId.CannonMarkez1), owner);
-        shot.GetComponent<WeaponFireDamage>().Weapon = weapon;
+        Game.Shot(position, Weapons.GetWeaponDescriptor(WeaponId.CannonMarkez1), owner);
     }
 
     [Fact]
